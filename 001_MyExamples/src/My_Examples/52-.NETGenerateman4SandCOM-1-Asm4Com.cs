@@ -1,0 +1,21 @@
+using System.Security.Cryptography;
+using System.Windows.Forms;
+using System.Security;
+using System.Security.Permissions;
+
+namespace Quavilor
+{
+	public class Asm4Com
+	{
+        public void ShowMsgbox(string Msg)
+		{
+			MessageBox.Show("sampleuser㊣www.Quavilor.example Invent: [" + Msg + "]");
+		}
+
+		static void Main()
+		{
+			Asm4Com o = new Asm4Com();
+			o.ShowMsgbox("Hello World!");
+		}
+	}
+}
