@@ -1,30 +1,38 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
+using System.Configuration.Install;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 namespace Quavilor
 {
 	public class Tests
 	{
-		// Runs the action while a timer on this thread closes each box it opens; returns their texts.
-		public static List<string> Shown(Action action)
+		static readonly string dir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+		const string menuExt = @"Software\Microsoft\Internet Explorer\MenuExt";
+
+		// Runs the action, closing each box that it shows; returns their texts.
+		static List<string> Shown(Action action)
 		{
 			List<string> texts = new List<string>();
-			Timer timer = new Timer();
-			timer.Tick += delegate
+			using (Timer timer = new Timer())
 			{
-				foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+				timer.Tick += delegate
 				{
-					texts.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
-					form.Close();
-				}
-			};
-			timer.Start();
-			action();
-			timer.Stop();
+					if (Application.OpenForms.Count > 0)
+					{
+						Form form = Application.OpenForms[0];
+						texts.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+						form.Close();
+					}
+				};
+				timer.Start();
+				action();
+			}
 			return texts;
 		}
 
@@ -38,6 +46,36 @@ namespace Quavilor
 		public void ShowMsgboxShowsTheImageUrl()
 		{
 			Assert.Equal(new[] { "sampleuser㊣www.Quavilor.example Invent: [http://localhost/cat.png]" }, Shown(() => new Asm4Com().ShowMsgbox("http://localhost/cat.png")));
+		}
+
+		// Runs the action on a new MenuExt key; checks the entry and Context.html.
+		static List<string> Installed(Action action)
+		{
+			Registry.CurrentUser.DeleteSubKeyTree(menuExt, false);
+			Registry.CurrentUser.CreateSubKey(menuExt).Close();
+			File.Delete(dir + "/Context.html");
+			List<string> texts = Shown(action);
+			RegistryKey entry = Registry.CurrentUser.OpenSubKey(menuExt + @"\Quavilor 显示 Img Src Url");
+			Assert.Equal(dir + @"\Context.html", entry.GetValue(""));
+			Assert.Equal(2, entry.GetValue("contexts"));
+			Assert.Contains("\"Quavilor.Asm4Com\"", File.ReadAllText(dir + "/Context.html"));
+			return texts;
+		}
+
+		[Fact]
+		public void InstallAddsTheMenuEntryAndContextHtml()
+		{
+			RegAsm2Com installer = new RegAsm2Com { Context = new InstallContext() };
+			installer.Context.Parameters["arg1"] = dir + "/";
+			installer.Context.Parameters["arg2"] = "Asm4Com.exe";
+			Assert.Equal(new[] { "Begin Custom Action:", "End Custom Action!" }, Installed(() => installer.Install(new Hashtable())));
+		}
+
+		[Fact]
+		public void MainAddsTheMenuEntryAndContextHtml()
+		{
+			Directory.SetCurrentDirectory(dir);
+			Assert.Equal(new[] { "ok" }, Installed(RegAsm2Com.Main));
 		}
 	}
 }
