@@ -1,6 +1,5 @@
 // Stand-in for System.EnterpriseServices' Publish, which Mono lacks: as regasm /codebase,
 // records each public class under HKEY_CLASSES_ROOT\<ProgID> with its CodeBase.
-using System;
 using System.Reflection;
 using Microsoft.Win32;
 
