@@ -48,11 +48,10 @@ namespace Quavilor
 			Assert.Equal(new[] { "sampleuser㊣www.Quavilor.example Invent: [http://localhost/cat.png]" }, Shown(() => new Asm4Com().ShowMsgbox("http://localhost/cat.png")));
 		}
 
-		// Runs the action on a new MenuExt key; checks the entry and Context.html.
+		// Runs the action where no MenuExt key is yet; checks the entry and Context.html.
 		static List<string> Installed(Action action)
 		{
 			Registry.CurrentUser.DeleteSubKeyTree(menuExt, false);
-			Registry.CurrentUser.CreateSubKey(menuExt).Close();
 			File.Delete(dir + "/Context.html");
 			List<string> texts = Shown(action);
 			RegistryKey entry = Registry.CurrentUser.OpenSubKey(menuExt + @"\Quavilor 显示 Img Src Url");

@@ -26,7 +26,7 @@ namespace Quavilor
 			string keyName =
 					"Quavilor 显示 Img Src Url";
 			RegistryKey registryKey = 
-				Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Internet Explorer\MenuExt", true).CreateSubKey(
+				Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\MenuExt\" +
 				keyName
 				);
 			registryKey.SetValue("", contextFile);
@@ -54,7 +54,7 @@ namespace Quavilor
 			string keyName =
 					"Quavilor 显示 Img Src Url";
 			RegistryKey registryKey = 
-				Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Internet Explorer\MenuExt", true).CreateSubKey(
+				Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\MenuExt\" +
 				keyName
 				);
 			registryKey.SetValue("", contextFile);
