@@ -33,7 +33,7 @@ namespace Quavilor
 			registryKey.SetValue("contexts", 2);
 			registryKey.Close();
 			assembly2comFile = rootDir + @"\" + assembly2comFile;
-			Assembly assembly = Assembly.LoadFrom(@assembly2comFile);
+			Assembly assembly = Assembly.LoadFrom(assembly2comFile);
             Type[] types = assembly.GetTypes();
 			string typeLib = types[0].FullName;
 			StreamReader reader = new StreamReader(File.OpenRead(rootDir + @"\Context0.html"));	
@@ -62,9 +62,9 @@ namespace Quavilor
 			registryKey.Close();
 			 String assemblyFile = @"Asm4Com.exe";
             assemblyFile = rootDir + @"\" + assemblyFile;
-            Assembly assembly = Assembly.LoadFrom(@assemblyFile);
-            Type[] originalTypes = assembly.GetTypes();
-			string typeLib = originalTypes[0].FullName;
+            Assembly assembly = Assembly.LoadFrom(assemblyFile);
+            Type[] types = assembly.GetTypes();
+			string typeLib = types[0].FullName;
 			StreamReader reader = new StreamReader(File.OpenRead(rootDir + @"\Context0.html"));	
 			string content = reader.ReadToEnd().Replace("%TypeLib%", typeLib);	
 			reader.Close();
