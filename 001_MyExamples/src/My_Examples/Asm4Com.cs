@@ -1,7 +1,4 @@
-using System.Security.Cryptography;
 using System.Windows.Forms;
-using System.Security;
-using System.Security.Permissions;
 
 namespace Quavilor
 {
